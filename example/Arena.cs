@@ -92,16 +92,17 @@ public class Arena
         Input.SetButtons(words.Where(buttons.Contains).ToArray());
         foreach (string word in words.Skip(1).Where(w => Target(w) != null))
         {
-            string name = word.Substring(1);
-            if (bulletTouches.ContainsKey(name))
+            Collider2D target = Target(word);
+            bool touching = word[0] == '+';
+            if (bulletTouches.ContainsValue(target))
             {
-                Engine.Touch(Bullets()[0].GetComponent<Collider2D>(), Target(word), word[0] == '+');
+                Engine.Touch(Bullets()[0].GetComponent<Collider2D>(), target, touching);
                 continue;
             }
-            Engine.Touch(player.GetComponent<Collider2D>(), Target(word), word[0] == '+');
-            if (name != "zone")
+            Engine.Touch(player.GetComponent<Collider2D>(), target, touching);
+            if (target != playerTouches["zone"])
             {
-                Engine.Touch(sensor.GetComponent<Collider2D>(), Target(word), word[0] == '+');
+                Engine.Touch(sensor.GetComponent<Collider2D>(), target, touching);
             }
         }
         for (int i = 0; i < frames; i++)
