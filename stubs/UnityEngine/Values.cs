@@ -40,8 +40,10 @@ namespace UnityEngine
 
         public static Quaternion Euler(float x, float y, float z)
         {
-            return new Quaternion { eulerAngles = new Vector3((x % 360 + 360) % 360, (y % 360 + 360) % 360, (z % 360 + 360) % 360) };
+            return new Quaternion { eulerAngles = new Vector3(Wrap(x), Wrap(y), Wrap(z)) };
         }
+
+        private static float Wrap(float angle) => (angle % 360 + 360) % 360;
     }
 
     public struct Color
