@@ -242,7 +242,7 @@ public class playerController : MonoBehaviour
         proceedMouvement();
         proceedAnimation();
         cooldownDashUI.setCD(dashCooldownDelta);
-        Debug.Log("HEALTH : ". ToString() + health.ToString());
+        Debug.Log("HEALTH : " + health.ToString());
 
         if (health <= 0)
         {
